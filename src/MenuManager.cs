@@ -19,13 +19,13 @@ public class MenuManager : MonoBehaviour {
 	void OnEnable(){
 		GameObject.Find ("adMob").GetComponent<GoogleMobileAdsDemoScript> ().RequestInterstitial();
 		ChartboostSDK.Chartboost.showInterstitial (ChartboostSDK.CBLocation.HomeScreen);
-		CheckSoundToggle ();
 		// On the first launch, sound is switched on. The "Start Sound First" flag keeps this from
 		// overriding the player's choice later.
 		if (PlayerPrefs.GetInt ("Start Sound First") == 0) {
 			PlayerPrefs.SetInt ("sound", 1);
 			PlayerPrefs.SetInt ("Start Sound First", 1);
 		}
+		CheckSoundToggle ();
 		StartCoroutine (sensivity_text_disappear ());
 		// A missing sensitivity reads as 0, so it defaults to 5. A value deliberately set to 0 is
 		// also replaced.
