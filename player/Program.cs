@@ -4,7 +4,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -60,12 +59,11 @@ public static class Program {
 			Find (args [0]).SendMessage (args [1], args.Length > 2 ? args [2] : null);
 			break;
 		case "set":
-			string name = args [args.Length - 2];
-			var field = Find (string.Join (" ", args.SkipLast (2))).GetComponents<MonoBehaviour> ()
-				.Select (b => b.GetType ().GetField (name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static) is FieldInfo fi ? (b, fi) : default)
-				.FirstOrDefault (p => p.fi != null);
-			if (field.fi == null) throw new Exception ("no public field " + name);
-			field.fi.SetValue (field.b, Convert.ChangeType (args.Last (), field.fi.FieldType, CultureInfo.InvariantCulture));
+			string field = args [args.Length - 2];
+			var script = Find (string.Join (" ", args.SkipLast (2))).GetComponents<MonoBehaviour> ()
+				.FirstOrDefault (b => b.GetType ().GetField (field) != null) ?? throw new Exception ("no public field " + field);
+			var info = script.GetType ().GetField (field);
+			info.SetValue (script, Convert.ChangeType (args.Last (), info.FieldType, CultureInfo.InvariantCulture));
 			break;
 		default:
 			throw new Exception ("unknown command " + command);
