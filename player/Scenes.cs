@@ -8,10 +8,13 @@ using UnityEngine.UI;
 public static class Scenes {
 	static readonly string[] animals = { "bear", "wolf", "boar", "stags", "fox", "lion" };
 
-	// Loads a scene by name or index at once, then runs one frame of 0.1 s.
-	public static void Load (string scene) {
+	static Scenes () {
 		SceneManager.buildList = new[] { "LiveMainMenu", "GamePlay", "HuntLevels", "Hunting" };
 		SceneManager.build = Build;
+	}
+
+	// Loads a scene by name or index at once, then runs one frame of 0.1 s.
+	public static void Load (string scene) {
 		if (int.TryParse (scene, out int index)) SceneManager.LoadScene (index);
 		else SceneManager.LoadScene (scene);
 		SceneManager.LoadPending ();
