@@ -265,7 +265,7 @@ public Text objectiveText;
               int secs = Mathf.FloorToInt(gameTime - (mins * 60));
               gameTime -= Time.deltaTime;
               timerText = string.Format("{00:00}:{01:00}", mins, secs);
-              timer.text = timerText.ToString();
+              timer.text = timerText;
         }
         
 		if(ishit){
