@@ -101,10 +101,10 @@ public static class Scenes {
 		gm.Enemy_health = Make ("Enemy_health").AddComponent<Text> ();
 		gm.Total_Enemy = Make ("Total_Enemy").AddComponent<Text> ();
 		gm.Actionpreset = Make ("Actionpreset");
-		var attacks = new AudioSource[6];
-		var levels = new GameObject[6][];
-		gm.PlayerPoints = new GameObject[6];
-		for (int a = 0; a < 6; a++) {
+		var attacks = new AudioSource[animals.Length];
+		var levels = new GameObject[animals.Length][];
+		gm.PlayerPoints = new GameObject[animals.Length];
+		for (int a = 0; a < animals.Length; a++) {
 			attacks [a] = Make (animals [a] + " attack").AddComponent<AudioSource> ();
 			gm.PlayerPoints [a] = Make (animals [a] + " point");
 			gm.PlayerPoints [a].transform.position = new Vector3 (10 * a, 0, 5 * a);
