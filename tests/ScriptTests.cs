@@ -1,4 +1,4 @@
-// One test for each job in the jobs list, then the rules they rest on; all through the player's scenes.
+// Tests of what the scripts in src/ do, then the rules they rest on; all through the player's scenes.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,11 +7,11 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class JobTests : IDisposable {
+public class ScriptTests : IDisposable {
 	static readonly TextWriter stdout = Console.Out;
 	readonly StringWriter output = new StringWriter ();
 
-	public JobTests () {
+	public ScriptTests () {
 		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1;
 		Console.SetOut (output);
